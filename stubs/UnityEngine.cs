@@ -71,8 +71,8 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static Dictionary<string, float> axes = new Dictionary<string, float>();
-		public static HashSet<string> buttons = new HashSet<string>();
-		public static HashSet<string> buttonsBefore = new HashSet<string>();
+		private static HashSet<string> buttons = new HashSet<string>();
+		private static HashSet<string> buttonsBefore = new HashSet<string>();
 
 		public static void NextFrame(IEnumerable<string> held)
 		{
