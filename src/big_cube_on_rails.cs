@@ -12,11 +12,11 @@ public class big_cube_on_rails : MonoBehaviour
 
     /// <summary>
     /// Runs only while the player is inside the trigger. GetButtonUp is true on the release frame
-    /// alone, so each press advances exactly one leg.
+    /// alone, so each press advances exactly one leg; a release while the cube still slides is ignored.
     /// </summary>
     public virtual void Activate()
     {
-        if(Input.GetButtonUp("Action"))
+        if(Input.GetButtonUp("Action") && !BigCubeOnRails.isMoving)
         {
             BigCubeOnRails.nextRail();
             BigCubeOnRails.move();

@@ -14,7 +14,7 @@ public class medium_cube_on_rails : MonoBehaviour
 
     public virtual void Activate()
     {
-        if(Input.GetButtonUp("Action"))
+        if(Input.GetButtonUp("Action") && !MediumCubeOnRails.isMoving)
         {
             MediumCubeOnRails.nextRail();
             MediumCubeOnRails.move();

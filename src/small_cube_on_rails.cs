@@ -14,7 +14,7 @@ public class small_cube_on_rails : MonoBehaviour
 
     public virtual void Activate()
     {
-        if(Input.GetButtonUp("Action"))
+        if(Input.GetButtonUp("Action") && !SmallCubeOnRails.isMoving)
         {
             SmallCubeOnRails.nextRail();
             SmallCubeOnRails.move();

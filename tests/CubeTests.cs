@@ -85,6 +85,8 @@ public class CubeTests
 		Assert.InRange(gap, 0.1f, 5f);
 		Frames(cube.Update, 1);
 		Assert.Equal(gap * 0.5f, Vector3.Distance(destination, cube.transform.parent.position), 4);
+		// A release while the body still slides neither finishes the route nor stops it short.
+		Release(cube.Update);
 		Frames(cube.Update, 20);
 		var stopped = cube.transform.parent.position;
 		Assert.InRange(Vector3.Distance(destination, stopped), 0.0001f, 0.004f);
@@ -105,6 +107,28 @@ public class CubeTests
 		small.nextParents = areas;
 		AssertAreaChanges(small.Start, small.OnTriggerEnter, small.Update, small.transform.parent, areas,
 			new Vector3(-3.668279f, 0f, -1.0638f), new Vector3(-2.75121f, 0f, 2.31101f), new Vector3(1.660354f, 0f, 4.670676f), new Vector3(2f, 0f, 0f));
+	}
+
+	[Fact]
+	public void ReleaseWhileSlidingSkipsNoLegOrArea()
+	{
+		var areas = Areas(3);
+		var medium = CubeIn<medium_cube_on_rails>(areas[0]);
+		var small = CubeIn<small_cube_on_rails>(areas[0]);
+		medium.nextParents = small.nextParents = areas;
+		medium.speed = small.speed = 0.5f;
+		foreach(var (start, enter, update) in new (Action, Action<Collider>, Action)[] { (medium.Start, medium.OnTriggerEnter, medium.Update), (small.Start, small.OnTriggerEnter, small.Update) })
+		{
+			start();
+			enter(player);
+			Release(update);
+			Release(update);
+			Frames(update, 20);
+		}
+		Near(new Vector3(1.710354f, 0f, 3.270676f), medium.transform.parent.position, 0.004f);
+		Near(new Vector3(-3.668279f, 0f, -1.0638f), small.transform.parent.position, 0.004f);
+		Assert.Same(areas[1].transform, medium.transform.parent.parent);
+		Assert.Same(areas[1].transform, small.transform.parent.parent);
 	}
 
 	private void AssertAreaChanges(Action start, Action<Collider> enter, Action update, Transform body, GameObject[] areas, params Vector3[] legs)
