@@ -42,7 +42,6 @@ public class medium_cube_on_rails : MonoBehaviour
             if(Vector3.Distance(MediumCubeOnRails.currentDestination, gameObject.transform.parent.position) <= 0.004f)
             {
                 MediumCubeOnRails.isMoving = false;
-                MediumCubeOnRails.isMoving = false;
                 // The cube's area is the grandparent, since the direct parent is the moving body.
                 GameObject parent = transform.parent.parent.gameObject;
                 Reveal parentRevealer = parent.GetComponent("Reveal") as Reveal;
