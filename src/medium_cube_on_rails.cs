@@ -52,7 +52,7 @@ public class medium_cube_on_rails : MonoBehaviour
                 // never read here.
                 GameObject nextParent = nextParents[MediumCubeOnRails.currentRailsIndex];
                 transform.parent.parent = nextParent.transform;
-                var nextRevealer = nextParent.gameObject.GetComponent("Reveal") as Reveal;
+                var nextRevealer = nextParent.GetComponent("Reveal") as Reveal;
                 Debug.Log(typeof(Reveal));
                 // Refreshed after reparenting so the new area includes this cube.
                 nextRevealer.RefreshBoxes();

@@ -51,7 +51,7 @@ public class small_cube_on_rails : MonoBehaviour
                 // entries 1 to 4. The array needs five entries, and entry 0 is not read here.
                 GameObject nextParent = nextParents[SmallCubeOnRails.currentRailsIndex];
                 transform.parent.parent = nextParent.transform;
-                var nextRevealer = nextParent.gameObject.GetComponent("Reveal") as Reveal;
+                var nextRevealer = nextParent.GetComponent("Reveal") as Reveal;
                 Debug.Log(typeof(Reveal));
                 // Called after the move in the hierarchy so the new area sees the cube.
                 nextRevealer.RefreshBoxes();

@@ -104,8 +104,6 @@ namespace UnityEngine
 			transform = AddComponent<Transform>();
 		}
 
-		public GameObject gameObject => this;
-
 		public T AddComponent<T>() where T : Component, new()
 		{
 			var component = new T { gameObject = this, name = name };
